@@ -21,7 +21,7 @@ namespace Game
         /// Short forms: below 1000 plain, then K, M, B, T, and from 1E+15 two-letter suffixes
         /// starting at "aa".
         /// </summary>
-        public static string FormatBigNumeric(double value, bool willShowDouble = true)
+        public static string FormatBigNumeric(this double value, bool willShowDouble = true)
         {
             var result = string.Empty;
             
@@ -196,7 +196,7 @@ namespace Game
             }
         }
 
-        public static string GetTimeStringLikeTimer(double time, bool withSecond, bool withAnimDevide = true)
+        public static string GetTimeStringLikeTimer(double time, bool withSecond = true, bool withAnimDevide = true)
         {
             // Negative times are clamped to zero so the output never shows minus signs.
             time = Math.Max(time, 0);

@@ -41,6 +41,7 @@ namespace Game.Controllers
             gameSceneUIController.Init();
             gameController.Init(gameSceneUIController.GetPopupController);
             new GameObject("CounterOfSeconds").AddComponent<Tools.CounterOfSecond>().Init();
+            new Tools.ForEditor.TestOnMobileController().GenerateTestButton();
             AnaliticsScripts.Analitics.SessionStart();
             PlayerData.DataStatistic.NewSession();
         }

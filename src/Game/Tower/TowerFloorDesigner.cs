@@ -13,7 +13,7 @@ namespace Game.Tower
         /// </summary>
         public void BuildFloor(TowerFloor floor, TowerFloorData floorData)
         {
-            floor.SetBackground(floorBackgrounds[floorData.TypeFloor]);
+            floor.SetBackground(floorBackgrounds[(int)floorData.TypeFloor]);
         }
     }
 }

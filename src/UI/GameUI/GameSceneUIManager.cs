@@ -3,7 +3,7 @@ using UnityEngine;
 namespace UI.GameUI
 {
     /// <summary>
-    /// Initialises the main buttons and then the player info bar.
+    /// Initialises the main buttons, then the player info bar and the battle info bar.
     /// </summary>
     public class GameSceneUIManager : MonoBehaviour
     {
@@ -11,11 +11,14 @@ namespace UI.GameUI
         private PlayerInfoBar playerInfoBar;
         [SerializeField]
         private MainGameButtons mainGameButtons;
+        [SerializeField]
+        private BattleInfoBar battleInfoBar;
 
         public void Init()
         {
             mainGameButtons.Init();
             playerInfoBar.Init();
+            battleInfoBar.Init();
         }
     }
 }

@@ -1,0 +1,9 @@
+namespace CoreScripts.PlayerData.SaveModels.PlayerDatas
+{
+    public class UserPathData
+    {
+        public bool HeroOf3ThLevelIsGotten;
+        public bool IsFirstSendingToBattleComplite;
+        public bool IsTheFirstBossKilled;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game.Enums
+{
+    public enum TypeUpgrade
+    {
+        Greed,
+        HolyStrike,
+        CriticalDamage,
+        PowerTap
+    }
+}

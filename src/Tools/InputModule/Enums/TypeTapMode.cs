@@ -1,0 +1,8 @@
+namespace Tools.InputModule.Enums
+{
+    public enum TypeTapMode
+    {
+        CanTapEverything,
+        OnlyTappable
+    }
+}
