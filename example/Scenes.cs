@@ -154,7 +154,7 @@ namespace Example
             var chestObject = Node("LootChest", battleObject.transform, 0, 0.5f);
             chestObject.tag = "Tappable";
             lootChest = chestObject.AddComponent<LootChest>()
-                .Set("chestRenderer", SpriteNode("Chest", chestObject.transform, "chest-closed"))
+                .Set("chestRenderer", chestObject.AddComponent<SpriteRenderer>())
                 .Set("chestAudio", SoundName.LootChest)
                 .Set("chestSprites", new[] { Art("chest-closed"), Art("chest-open") })
                 .Set("swordsDB", swords)
@@ -358,8 +358,8 @@ namespace Example
             Scenario<BuyHeroTwoTimesScenario>(tutorialObject, hand).Set("QuickBuyHeroButton", quickBuy);
             Scenario<MergeHeroScenario>(tutorialObject, hand).Set("cell1", cells[1]).Set("cell2", cells[2]);
             Scenario<RevertHeroScenario>(tutorialObject, hand).Set("tavernController", tavern);
-            Scenario<HeroStoreScenario>(tutorialObject, hand).Set("HeroStoreButton", heroStore.gameObject).Set("gameScenePopupController", popups);
             Scenario<InventoryScenario>(tutorialObject, hand).Set("inventoryStoreButton", inventory.gameObject).Set("gameScenePopupController", popups);
+            Scenario<HeroStoreScenario>(tutorialObject, hand).Set("HeroStoreButton", heroStore.gameObject).Set("gameScenePopupController", popups);
             return tutorialObject.AddComponent<TutorialController>().Set("inputModule", inputModule).Set("tutorialHand", hand);
         }
 
