@@ -5,6 +5,8 @@ using System.Linq;
 using Dordevel;
 using UnityEngine;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
+
 namespace Example
 {
     /// <summary>

@@ -25,7 +25,7 @@ namespace Tools.ForEditor
 
             // After clearing saves and destroying the data, reloads the Init scene so the data is
             // created fresh.
-            DordevelTestSuite.Instance.AddButton("CLEAR\nSAVES", () => { PlayerData.ClearAllSaves(); PlayerData.Destroy(); SceneManager.LoadSceneAsync("Init"); }); ;
+            DordevelTestSuite.Instance.AddButton("CLEAR\nSAVES", () => { PlayerData.ClearAllSaves(); PlayerData.Destroy(); UI.Popups.Core.BasePopup.Destroy(); SceneManager.LoadSceneAsync("Init"); }); ;
         }
     }
 }

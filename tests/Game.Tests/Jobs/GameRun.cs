@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using Xunit;
 
 namespace Game.Tests.Jobs
@@ -76,5 +77,29 @@ namespace Game.Tests.Jobs
             var block = parts.Where(p => p.StartsWith("show")).ElementAt(show - 1);
             return block.Split('\n').Skip(1).Where(l => l.Length > 0).ToArray();
         }
+
+        /// <summary>
+        /// The lines that the n-th use of a command (e.g. "notifications", "buttons") printed.
+        /// </summary>
+        public static string[] Printed(string output, string command, int n = 1)
+        {
+            var block = output.Split("\n> ").Where(p => p.StartsWith(command + "\n")).ElementAt(n - 1);
+            return block.Split('\n').Skip(1).Where(l => l.Length > 0).ToArray();
+        }
+
+        /// <summary>
+        /// The save that the game wrote in the data folder (the JSON kept under the key "Data").
+        /// </summary>
+        public static JsonElement Save(string dataFolder)
+        {
+            var prefs = JsonDocument.Parse(File.ReadAllText(Path.Combine(dataFolder, "prefs.json")));
+            return JsonDocument.Parse(prefs.RootElement.GetProperty("Data").GetString()).RootElement;
+        }
+
+        /// <summary>
+        /// The texts of the screen lines whose path ends with the part, e.g. Texts(screen, "Coins/Value") gives { "17" }.
+        /// </summary>
+        public static string[] Texts(string[] screen, string part) =>
+            screen.Where(l => l.Contains(part + ": \"")).Select(l => l.Substring(l.IndexOf(": \"") + 3).Split('"')[0]).ToArray();
     }
 }
