@@ -15,11 +15,6 @@ namespace UnityEngine.EventSystems
         void OnPointerDown(PointerEventData eventData);
     }
 
-    public interface IPointerUpHandler : IEventSystemHandler
-    {
-        void OnPointerUp(PointerEventData eventData);
-    }
-
     public interface IPointerClickHandler : IEventSystemHandler
     {
         void OnPointerClick(PointerEventData eventData);
@@ -84,8 +79,8 @@ namespace UnityEngine.EventSystems
     public class StandaloneInputModule : BaseInputModule
     {
         /// <summary>
-        /// Delivers one whole gesture of the host: a tap (down, up, click) or, when dragging, a drag
-        /// (down, begin drag, drag, end drag, up) from the pressed object to where it is released.
+        /// Delivers one whole gesture of the host: a tap (down, click) or, when dragging, a drag (down,
+        /// begin drag, drag, end drag) from the pressed object to where it is released.
         /// </summary>
         protected virtual void ProcessGesture(PointerEventData pointerEvent)
         {
@@ -99,10 +94,8 @@ namespace UnityEngine.EventSystems
                 pointerEvent.position = end;
                 Execute<IDragHandler>(pressed, h => h.OnDrag(pointerEvent));
                 Execute<IEndDragHandler>(pressed, h => h.OnEndDrag(pointerEvent));
-                Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(pointerEvent));
                 return;
             }
-            Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(pointerEvent));
             Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(pointerEvent));
         }
 

@@ -220,7 +220,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -269,17 +269,13 @@ namespace UnityEngine
             set => SetParent(value);
         }
 
-        public Transform root => parentValue == null ? this : parentValue.root;
-
-        public int childCount => children.Count;
+        internal Transform root => parentValue == null ? this : parentValue.root;
 
         public Transform GetChild(int index) => children[index];
 
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
+        private Vector3 TransformPoint(Vector3 point) => position + Vector3.Scale(lossyScale, point);
 
-        public Vector3 TransformPoint(Vector3 point) => position + Vector3.Scale(lossyScale, point);
-
-        public Vector3 InverseTransformPoint(Vector3 point)
+        private Vector3 InverseTransformPoint(Vector3 point)
         {
             var scale = lossyScale;
             var offset = point - position;

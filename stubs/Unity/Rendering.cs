@@ -44,7 +44,7 @@ namespace UnityEngine
             return new Vector3(eye.x + (viewport.x - 0.5f) * Width, eye.y + (viewport.y - 0.5f) * Height, eye.z + viewport.z);
         }
 
-        public Vector3 WorldToViewportPoint(Vector3 world)
+        private Vector3 WorldToViewportPoint(Vector3 world)
         {
             var eye = transform.position;
             return new Vector3((world.x - eye.x) / Width + 0.5f, (world.y - eye.y) / Height + 0.5f, world.z - eye.z);
@@ -147,8 +147,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string propertyName, float value) => floats[propertyName] = value;
-
-        public float GetFloat(string propertyName) => floats.TryGetValue(propertyName, out var value) ? value : 0f;
     }
 
     public struct SortingLayer
@@ -168,8 +166,6 @@ namespace UnityEngine
         public void Rebind() => bools.Clear();
 
         public void SetBool(string name, bool value) => bools[name] = value;
-
-        public bool GetBool(string name) => bools.TryGetValue(name, out var value) && value;
 
         public void SetTrigger(string name)
         {

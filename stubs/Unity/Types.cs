@@ -54,8 +54,6 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
-
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -114,11 +112,8 @@ namespace UnityEngine
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp01(t);
-            return LerpUnclamped(a, b, t);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
-
-        public static Color LerpUnclamped(Color a, Color b, float t) =>
-            new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 
         public static Color operator /(Color c, float d) => new Color(c.r / d, c.g / d, c.b / d, c.a / d);
 
@@ -181,12 +176,13 @@ namespace UnityEngine
         public static float fixedDeltaTime => EngineHost.FrameTime;
     }
 
+    /// <summary>
+    /// There is no editor console: log lines are not kept.
+    /// </summary>
     public static class Debug
     {
         public static void Log(object message)
         {
-            EngineHost.Logs.Add(message?.ToString());
-            if (EngineHost.Logs.Count > 500) EngineHost.Logs.RemoveAt(0);
         }
     }
 
