@@ -9,18 +9,15 @@ public class Amplitude
     public bool logging;
 
     /// <summary>
-    /// The key given to init; null before.
-    /// </summary>
-    public string ApiKey { get; private set; }
-
-    /// <summary>
     /// Each logged event: its type, then its properties as "key=value".
     /// </summary>
     public List<string> Events { get; } = new List<string>();
 
+    /// <summary>
+    /// There is no service to connect to.
+    /// </summary>
     public void init(string apiKey)
     {
-        ApiKey = apiKey;
     }
 
     public void logEvent(string eventType)

@@ -122,7 +122,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T) AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        private Component AddComponent(Type type)
         {
             foreach (RequireComponent need in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
@@ -139,7 +139,7 @@ namespace UnityEngine
             Attach(component);
         }
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+        private Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
 

@@ -128,8 +128,8 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; }
+        private Vector3 center { get; }
+        public Vector3 size { get; }
         public Vector3 min => center - size / 2;
         public Vector3 max => center + size / 2;
 
