@@ -18,11 +18,12 @@ public class PlayerTimersDataWrapper : System.IDisposable
             this.playerTimersData.Timers = new List<TimerObject>(10);
         }
 
-        // Copies the old SaveTime field into NewSaveTime when it is set. A value of 0 or less
-        // means the field is unset.
+        // Moves the old SaveTime field into NewSaveTime when it is set, and clears it. A value of
+        // 0 or less means the field is unset.
         if (playerTimersData.SaveTime > 0)
         {
             playerTimersData.NewSaveTime = playerTimersData.SaveTime;
+            playerTimersData.SaveTime = 0;
         }
     }
 

@@ -39,10 +39,10 @@ namespace Game
                     p = Math.Pow(10d, 15 + (factor + 1) * 3);
                 }
 
-                // Each letter moves by factor / 27 and factor % 27, so the second letter covers 27
-                // steps before the first advances.
-                var firstA = (char) (aCode + factor / 27);
-                var secondA = (char) (aCode + factor % 27);
+                // Each letter moves by factor / 26 and factor % 26, so the second letter covers the
+                // 26 letters before the first advances.
+                var firstA = (char) (aCode + factor / 26);
+                var secondA = (char) (aCode + factor % 26);
 
                 result = FormatNumberToDigits(1000 * value / p, willShowDouble, $"{firstA}{secondA}");
             }
@@ -86,7 +86,7 @@ namespace Game
 
             // Scans from the right: zeros shorten the cut, a dot ends the scan and is cut too, any
             // other digit stops it.
-            int resultLenght = str.Length - 1;
+            int resultLenght = str.Length;
             for (int i = 0; i < str.Length; i++)
             {
                 int index = str.Length - 1 - i;

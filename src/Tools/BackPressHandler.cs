@@ -28,7 +28,7 @@ namespace Tools
             DontDestroyOnLoad(gameObject);
         }
 
-        private void FixedUpdate()
+        private void Update()
         {
             if (!Input.GetKeyDown(KeyCode.Escape))
                 return;

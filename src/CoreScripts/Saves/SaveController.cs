@@ -46,7 +46,7 @@ namespace CoreScripts.Saves
 
             dataToLoad = SPlayerPrefs.GetString(prefKey, string.Empty);
 
-            var jsonSettings = new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.All};
+            var jsonSettings = new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.All, SerializationBinder = new SaveTypesBinder()};
             var gameDataTask = JsonConvert.DeserializeObject<T>(dataToLoad, jsonSettings);
             return gameDataTask;
         }
@@ -72,7 +72,7 @@ namespace CoreScripts.Saves
                 source.Close();
             }
 
-            var jsonSettings = new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.All};
+            var jsonSettings = new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.All, SerializationBinder = new SaveTypesBinder()};
             var gameDataTask = JsonConvert.DeserializeObject<T>(dataToLoad, jsonSettings);
             return gameDataTask;
         }

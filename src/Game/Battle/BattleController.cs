@@ -102,7 +102,7 @@ namespace Game.Battle
 
         private void TapEnemy()
         {
-            if (enemyController.GetHealth <= 0)
+            if (holyStrikeInProgress || enemyController.GetHealth <= 0)
             {
                 return;
             }

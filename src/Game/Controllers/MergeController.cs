@@ -97,13 +97,13 @@ namespace Game.Controllers
             var instance = Instantiate(mergeParticles, target.transform.position, Quaternion.identity);
 
             // Works on the spawned copy so the prefab's emission is left untouched. The burst
-            // lasts 0.4 s.
-            emissionModule = instance.emission;
-            emissionModule.enabled = true;
+            // lasts 0.4 s, and each merge stops its own copy.
+            var emission = instance.emission;
+            emission.enabled = true;
 
             DOVirtual.DelayedCall(0.4f, () =>
             {
-                emissionModule.enabled = false;
+                emission.enabled = false;
             });
         }
     }

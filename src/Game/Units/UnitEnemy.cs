@@ -53,7 +53,7 @@ namespace Game.Units
         public void Bit()
         {
             // Flashes dark red for 0.15s and then returns to white over another 0.15s.
-            skin.DOColor(Color.red/2f, 0.15f)
+            skin.DOColor((Color.red/2f).SetAlpha(1f), 0.15f)
                 .OnComplete(() => skin.DOColor(Color.white, 0.15f));
         }
 

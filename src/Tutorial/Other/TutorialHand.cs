@@ -226,8 +226,8 @@ namespace Tutorial.Other
         }
 
         /// <summary>
-        /// The lerp factor is the elapsed time in seconds, not divided by the duration. For time
-        /// 0.15, the scale only reaches about 15% of the way before the final snap to endScale.
+        /// The lerp factor is the elapsed share of the duration, so the scale moves evenly from
+        /// startScale to endScale.
         /// </summary>
         private IEnumerator Scaling(float startScale, float endScale, float time, Action callBack = null)
         {
@@ -240,7 +240,7 @@ namespace Tutorial.Other
                 yield return update;
                 time -= Time.deltaTime;
 
-                float nowScale = Mathf.Lerp(startScale, endScale, startTime - time);
+                float nowScale = Mathf.Lerp(startScale, endScale, (startTime - time) / startTime);
                 transform.localScale = Vector3.one * nowScale;
             }
             transform.localScale = Vector3.one * endScale;
@@ -254,6 +254,7 @@ namespace Tutorial.Other
         public void StopSliding()
         {
             simpleHandTransform.localScale = Vector3.one;
+            transform.localScale = Vector3.one;
             
             if (sliding != null)
             {

@@ -8,7 +8,7 @@ namespace Tutorial.Scenarios
 {
     /// <summary>
     /// Waits until no other tutorial is active and no popup is open, then finishes when the
-    /// quick-purchase counter is exactly 2.
+    /// quick-purchase counter has reached 2.
     /// </summary>
     public class BuyHeroTwoTimesScenario : BaseTutorialScenario
     {
@@ -73,7 +73,7 @@ namespace Tutorial.Scenarios
 
         private void CheckTavern()
         {
-            if (PlayerData.DataStatistic.NumberOfQuickHeroPurchases != 2)
+            if (PlayerData.DataStatistic.NumberOfQuickHeroPurchases < 2)
             {
                 return;
             }

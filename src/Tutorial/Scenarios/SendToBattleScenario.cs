@@ -59,7 +59,7 @@ namespace Tutorial.Scenarios
             // saved.
             PlayerData.DataProgress.UsersPathData.FirstSendingToBattleIsComplite();
 
-            tutorialHand.StopSliding();
+            tutorialHand.StopClicking();
             tutorialHand.gameObject.SetActive(false);
             NotEmptyCell.gameObject.tag = "Untagged";
 

@@ -44,5 +44,18 @@ namespace Game.Tests.Data
             Assert.True(PlayerData.DataProgress.IsTypeTutorialScenarioPassed(TypeTutorialScenario.Tap));
             Assert.Equal(1, PlayerData.DataProgress.GetCountPassedTutorialScenarios());
         }
+
+        [Fact]
+        public void TheOldSaveTimeFieldIsReadOnceAndTheNextSavesTimeCountsAfterIt()
+        {
+            PlayerData.Save();
+            SPlayerPrefs.SetString("Data", SPlayerPrefs.GetString("Data", "").Replace("\"SaveTime\":0.0", "\"SaveTime\":100.0"));
+            Restart();
+            Assert.Equal(100, PlayerData.GetSyncTimeOfLastSave);
+
+            PlayerData.Save();
+            Restart();
+            Assert.True(PlayerData.GetSyncTimeOfLastSave > 100);
+        }
     }
 }

@@ -74,8 +74,9 @@ namespace Game.Tests.Jobs
         [Fact]
         public void TheHolyStrikeFromLocation4KillsTheEnemyAfterItsAnimationThenCoolsDown()
         {
-            var output = Play(VeteranDataFolder(), "wait 0.1", "show HolyStrike", "wait 16", "tap LootChest", "wait 5", "show HolyStrike",
-                "tap HolyStrikeButton", "wait 9", "show", "wait 1", "show");
+            // Taps on the enemy during the strike (30 frames) do not take the kill from it.
+            var output = Play(VeteranDataFolder(), new[] { "wait 0.1", "show HolyStrike", "wait 16", "tap LootChest", "wait 5", "show HolyStrike",
+                "tap HolyStrikeButton" }.Concat(Enumerable.Repeat("tap Enemy(Clone)", 30)).Concat(new[] { "wait 8.4", "show", "wait 1", "show" }).ToArray());
 
             Assert.Empty(Screen(output, 1));
             Assert.Equal(new[] { "Canvas/Buttons/HolyStrikeButton: [button]", "Canvas/Buttons/HolyStrikeButton/Label: \"Holy strike\"",

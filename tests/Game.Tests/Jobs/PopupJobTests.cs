@@ -182,6 +182,11 @@ namespace Game.Tests.Jobs
 
             Assert.Equal(2, Screen(output, 1).Length);
             Assert.Equal(new[] { "Canvas/PopupLayer/StorePopup(Clone)/Window/Title: \"Heroes\"" }, Screen(output, 2));
+
+            // The lowest of three popups closed from its button: back still closes the top one.
+            output = Play(VeteranDataFolder(), "wait 1", "back", "wait 1", "tap HeroStoreButton", "wait 1", "tap InventoryButton", "wait 1",
+                "tap UpgradesButton", "wait 1", "tap StorePopup(Clone)/Window/Close", "wait 1", "back", "wait 1", "show Title");
+            Assert.Equal(new[] { "Canvas/PopupLayer/InventoryPopup(Clone)/Window/Title: \"Inventory\"" }, Screen(output, 1));
         }
     }
 }

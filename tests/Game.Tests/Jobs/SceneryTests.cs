@@ -26,6 +26,8 @@ namespace Game.Tests.Jobs
             // A level-0 hero earns a coin a turn of 1.1 s.
             Assert.Equal(new[] { "Canvas/PlayerBar/CoinsPerSecond/Value: \"1\"", "Canvas/PlayerBar/Coins/Value: \"2\"",
                 "Canvas/BattleBar/Party/Value: \"1/1\"" }, Bars(2));
+            // Large sums as the bars show them: two decimals at most.
+            Assert.Equal("1.23K", 1230d.FormatBigNumeric());
         }
 
         [Fact]

@@ -60,6 +60,15 @@ namespace Game.Tests.Jobs
             Assert.Equal(new[] { "3" }, Texts(merged, "Cell1/Place/Hero(Clone)/Shield/ShieldLevel"));
             Assert.Contains("Canvas/PopupLayer/NewHeroPopup(Clone)/Window/Face: image hero-face-2", merged);
             Assert.Equal(new[] { "3" }, Texts(merged, "NewHeroPopup(Clone)/Window/Level"));
+
+            // Two merges one frame apart: each stops its own particles, and the save counts both.
+            var folder = VeteranDataFolder();
+            int merges = Save(folder).GetProperty("Resources").GetProperty("NumberOfMerges").GetInt32();
+            output = Play(folder, "wait 1", "back", "test Add Hero", "test Add Tavern place", "test Add Hero", "wait 0.5",
+                "drag Cell3 Cell2", "drag Cell4 Cell1", "show particles", "wait 1", "show particles", "quit");
+            Assert.Equal(2, Screen(output, 1).Length);
+            Assert.Empty(Screen(output, 2));
+            Assert.Equal(merges + 2, Save(folder).GetProperty("Resources").GetProperty("NumberOfMerges").GetInt32());
         }
 
         [Fact]

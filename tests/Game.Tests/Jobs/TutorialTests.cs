@@ -32,5 +32,19 @@ namespace Game.Tests.Jobs
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 8, 7 }, PassedSteps(veteran));
             Assert.Empty(Screen(Play(veteran, "wait 3", "show TutorialHand")));
         }
+
+        /// <summary>
+        /// Three quick buys before BuyHeroTwoTimes starts (the debug suite opened a fifth cell): the step passes at the next buy.
+        /// </summary>
+        [Fact]
+        public void BuyHeroTwoTimesPassesWhenMoreQuickBuysCameBeforeIt()
+        {
+            var folder = NewDataFolder();
+            Play(folder, "tap Enemy(Clone)", "tap Cell0", "wait 9", "tap LootChest", "wait 30", "tap LootChest", "wait 30", "tap LootChest",
+                "wait 5", "test Add Tavern place", "tap QuickBuyButton", "tap QuickBuyButton", "tap QuickBuyButton", "wait 1", "tap QuickBuyButton",
+                "wait 1", "quit");
+
+            Assert.Equal(new[] { 1, 2, 3, 4 }, PassedSteps(folder));
+        }
     }
 }

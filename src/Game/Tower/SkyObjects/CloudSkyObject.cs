@@ -53,10 +53,8 @@ namespace Game.Tower.SkyObjects
         public override void SetProgressMoving(float value)
         {
             var within = endMovingPosition - startMovingPosition;
-            
-            var progress = Mathf.Abs(startMovingPosition + value * within);
 
-            startMovingPosition += within * progress;
+            startMovingPosition += within * value;
             // Remaining time shrinks by the same share, e.g. value 0.25 on 8 s leaves 6 s.
             timeMoving          -= timeMoving * value;
             

@@ -15,8 +15,8 @@ namespace Game.Units.Heroes
 
         public void Init()
         {
-            // Each call adds one more subscription, so repeated Init calls refresh the sprite
-            // several times per change.
+            // A pooled hero is initialised again and again, so it keeps a single subscription.
+            PlayerData.DataInventory.OnCurrentSwordChanged -= RefreshSword;
             PlayerData.DataInventory.OnCurrentSwordChanged += RefreshSword;
             RefreshSword();
         }

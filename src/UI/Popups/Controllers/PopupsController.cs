@@ -27,8 +27,10 @@ namespace UI.Popups.Controllers
 
         private void OnDestroy()
         {
-            // Drops all subscribers so nothing keeps a reference to this destroyed controller.
+            // Drops all subscribers and leaves the back press, so nothing keeps a reference to this
+            // destroyed controller.
             ChangedCountOfActivePopupEvent = null;
+            BackPressHandler.BackPressEvent -= OnBackPressHandler;
         }
 
         /// <summary>

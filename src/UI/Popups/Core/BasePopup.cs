@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using Tools;
 using UnityEngine;
@@ -108,7 +109,7 @@ namespace UI.Popups.Core
 
         protected virtual void Show()
         {
-            Cg.DOFade(1, AnimTimeAppear).OnComplete(OnOpenWindowComplete);
+            Cg.DOFade(1, AnimTimeAppear).SetUpdate(true).OnComplete(OnOpenWindowComplete);
         }
 
         public virtual void Close()
@@ -138,9 +139,8 @@ namespace UI.Popups.Core
             ClosedEvent = null;
             gameObject.SetActive(false);
 
-            // Pops the top entry, which is assumed to be this popup; closing out of order removes
-            // the wrong one.
-            if (stackPopups.Count != 0) stackPopups.Pop();
+            // Takes this popup out of the stack, wherever it stands, and keeps the others' order.
+            stackPopups = new Stack<BasePopup>(stackPopups.Where(popup => popup != this).Reverse());
             NumberOfPopupsChangedEvent?.Invoke(GetCountPopups);
         }
 
@@ -175,6 +175,7 @@ namespace UI.Popups.Core
             NoEvent = null;
             ClosedEvent = null;
             OpenedEvent = null;
+            BackPressHandler.BackPressEvent -= OnBackPress;
 
             // Stops running tweens so no callbacks hit the popup after it is destroyed.
             Cg.DOKill(false);

@@ -126,9 +126,8 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             }
 
             string str = sb.ToString();
-            // The eight picks cannot all be empty, because the last consonant entry is empty but
-            // the others are not; str[0] is therefore always a real letter.
-            return char.ToUpper(str[0]) + str.Substring(1);
+            // All eight picks can land on the empty entries; such a name is drawn again.
+            return str.Length == 0 ? GenerateRandomName() : char.ToUpper(str[0]) + str.Substring(1);
         }
 
         /// <summary>

@@ -192,10 +192,11 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         }
 
         /// <summary>
-        /// Only raises the event. The score argument and the merge counter are left untouched.
+        /// Adds the score to the merge counter and raises the event.
         /// </summary>
         public void AddMerge(ulong score = 1)
         {
+            playerResourcesData.NumberOfMerges += score;
             if (NumberOfMergesChangedEvent == null) return;
             NumberOfMergesChangedEvent.Invoke();
         }

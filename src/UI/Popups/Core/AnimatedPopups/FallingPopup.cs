@@ -9,7 +9,7 @@ namespace UI.Popups.Core.AnimatedPopups
         {
             // Starts one parent height above and drops to y = 0.
             PopupWindowRectTransform.anchoredPosition = PopupWindowRectTransform.anchoredPosition.SetY(ParentRectTransform.sizeDelta.y);
-            PopupWindowRectTransform.DOAnchorPosY(0, AnimTimeAppear).SetEase(EasyShow);
+            PopupWindowRectTransform.DOAnchorPosY(0, AnimTimeAppear).SetEase(EasyShow).SetUpdate(true);
 
             base.Show();
         }

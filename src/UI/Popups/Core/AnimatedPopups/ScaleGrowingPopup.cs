@@ -19,7 +19,7 @@ namespace UI.Popups.Core.AnimatedPopups
         protected override void Show()
         {
             PopupWindowRectTransform.localScale = new Vector3(startScale, startScale, startScale);
-            PopupWindowRectTransform.DOScale(1f, AnimTimeAppear).SetEase(EasyShow);
+            PopupWindowRectTransform.DOScale(1f, AnimTimeAppear).SetEase(EasyShow).SetUpdate(true);
 
             base.Show();
         }
