@@ -19,7 +19,7 @@ public class InventoryScenario : BaseTutorialScenario
     [SerializeField] private GameScenePopupController gameScenePopupController;
 
     private InventoryPopup popup;
-    private InventoryItem storeItem;
+    private InventoryItem inventoryItem;
 
     public override TypeTutorialScenario GetTypeTutorialScenario => TypeTutorialScenario.Inventory;
 
@@ -81,11 +81,11 @@ public class InventoryScenario : BaseTutorialScenario
         popup.OpenedEvent -= InventoryIsOpened;
         
         // The second item is targeted, not the first.
-        storeItem = popup.GetSecondItem();
-        storeItem.GetEquipButton().tag = "Tappable";
+        inventoryItem = popup.GetSecondItem();
+        inventoryItem.GetEquipButton().tag = "Tappable";
 
         tutorialHand.gameObject.SetActive(true);
-        tutorialHand.transform.position = storeItem.GetEquipButton().transform.position;
+        tutorialHand.transform.position = inventoryItem.GetEquipButton().transform.position;
         tutorialHand.Clicking(-1, 2f);
         PlayerData.DataInventory.OnCurrentSwordChanged += CheckSword;
     }
@@ -94,7 +94,7 @@ public class InventoryScenario : BaseTutorialScenario
     {
         PlayerData.DataInventory.OnCurrentSwordChanged -= CheckSword;
 
-        storeItem.GetEquipButton().tag = "Untagged";
+        inventoryItem.GetEquipButton().tag = "Untagged";
 
         tutorialHand.StopClicking();
         tutorialHand.gameObject.SetActive(false);

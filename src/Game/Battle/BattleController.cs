@@ -137,7 +137,7 @@ namespace Game.Battle
 
         private IEnumerator Turn()
         {
-            var second = new WaitForSeconds(0.5f);
+            var halfSecond = new WaitForSeconds(0.5f);
 
             while (true)
             {
@@ -196,7 +196,7 @@ namespace Game.Battle
                         CheckEnemyHealth();
                     }
 
-                    yield return second;
+                    yield return halfSecond;
                 }
 
                 //heal 
@@ -209,7 +209,7 @@ namespace Game.Battle
                     LastBossHeal = 0;
                 }
 
-                yield return second;
+                yield return halfSecond;
             }
         }
 

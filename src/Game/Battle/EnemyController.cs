@@ -156,7 +156,7 @@ namespace Game.Battle
 
             _enemy.transform
                 .DOShakeScale(0.3f, 0.06f, 10, 90f);
-            _enemy.Bit();
+            _enemy.Hit();
         }
 
         public bool IsReadyToBattle => _isReady;

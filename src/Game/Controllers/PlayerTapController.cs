@@ -67,10 +67,7 @@ namespace Game.Controllers
 
         public void OnPointerDown(PointerEventData eventData)
         {
-            // pressPosition holds screen coordinates despite the variable name.
-            Vector3 worldPoint = eventData.pressPosition;
-
-            SpawnWave(worldPoint);
+            SpawnWave(eventData.pressPosition);
         }
     }
 }

@@ -194,7 +194,7 @@ namespace Game.Tavern
             return null;
         }
 
-        public TavernCell GetTavernCellsByUnit(GameUnitData unit)
+        public TavernCell GetTavernCellByUnit(GameUnitData unit)
         {
             return tavernCells.FirstOrDefault(x => !x.IsEmpty && x.GetActualUnit.GetGameUnitData == unit);
         }

@@ -50,7 +50,7 @@ namespace Game.Units
             enemyData = null;
         }
 
-        public void Bit()
+        public void Hit()
         {
             // Flashes dark red for 0.15s and then returns to white over another 0.15s.
             skin.DOColor((Color.red/2f).SetAlpha(1f), 0.15f)

@@ -231,7 +231,7 @@ namespace Tutorial.Other
         /// </summary>
         private IEnumerator Scaling(float startScale, float endScale, float time, Action callBack = null)
         {
-            float startTime = time;
+            float duration = time;
             
             WaitForEndOfFrame update = new WaitForEndOfFrame();
             
@@ -240,7 +240,7 @@ namespace Tutorial.Other
                 yield return update;
                 time -= Time.deltaTime;
 
-                float nowScale = Mathf.Lerp(startScale, endScale, (startTime - time) / startTime);
+                float nowScale = Mathf.Lerp(startScale, endScale, (duration - time) / duration);
                 transform.localScale = Vector3.one * nowScale;
             }
             transform.localScale = Vector3.one * endScale;

@@ -84,8 +84,8 @@ namespace Tutorial.Scenarios
                 var freeHero = heroes.FirstOrDefault(x => !(x.UnitData as HeroGameUnitData).IsBusy);
                 if (freeHero == null) continue;
 
-                cellBusy = tavernController.GetTavernCellsByUnit(busyHero.UnitData);
-                cellUnbusy = tavernController.GetTavernCellsByUnit(freeHero.UnitData);
+                cellBusy = tavernController.GetTavernCellByUnit(busyHero.UnitData);
+                cellUnbusy = tavernController.GetTavernCellByUnit(freeHero.UnitData);
                 break;
             }
 
@@ -150,7 +150,7 @@ namespace Tutorial.Scenarios
                 var freeHero = heroes
                     .First(x => x.UnitData != busyHero.UnitData && !(x.UnitData as HeroGameUnitData).IsBusy);
 
-                cellUnbusy = tavernController.GetTavernCellsByUnit(freeHero.UnitData);
+                cellUnbusy = tavernController.GetTavernCellByUnit(freeHero.UnitData);
                 break;
             }
 

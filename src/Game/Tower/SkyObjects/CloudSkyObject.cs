@@ -52,9 +52,9 @@ namespace Game.Tower.SkyObjects
         /// </summary>
         public override void SetProgressMoving(float value)
         {
-            var within = endMovingPosition - startMovingPosition;
+            var distance = endMovingPosition - startMovingPosition;
 
-            startMovingPosition += within * value;
+            startMovingPosition += distance * value;
             // Remaining time shrinks by the same share, e.g. value 0.25 on 8 s leaves 6 s.
             timeMoving          -= timeMoving * value;
             

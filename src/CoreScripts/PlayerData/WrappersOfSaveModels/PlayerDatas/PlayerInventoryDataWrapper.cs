@@ -116,13 +116,13 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
             }
 
             // The empty entries in both arrays let a pair drop a letter, so names vary in length.
-            string[] cons = new[] { "b", "c", "d", "f", "g", "h", "sh", "s", "l", "r", "n"  , "" };
-            string[] vol = new[] { "a", "e", "o", "u", "ae", "i", "eu", "" };
+            string[] consonants = new[] { "b", "c", "d", "f", "g", "h", "sh", "s", "l", "r", "n"  , "" };
+            string[] vowels = new[] { "a", "e", "o", "u", "ae", "i", "eu", "" };
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < 4; i++)
             {
-                sb.Append(cons[UnityEngine.Random.Range(0, cons.Length)]);
-                sb.Append(vol[UnityEngine.Random.Range(0, vol.Length)]);
+                sb.Append(consonants[UnityEngine.Random.Range(0, consonants.Length)]);
+                sb.Append(vowels[UnityEngine.Random.Range(0, vowels.Length)]);
             }
 
             string str = sb.ToString();

@@ -50,11 +50,11 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// </summary>
         private void CheckTavernPlaces()
         {
-            int allpassesPlaces = playerResourcesData.OpenedTavernPlaces;
-            int superFarm = allpassesPlaces - GetNumberOfActiveTavernPlaces();
-            playerResourcesData.OpenedTavernPlaces -= superFarm;
+            int openedPlaces = playerResourcesData.OpenedTavernPlaces;
+            int placesToOpen = openedPlaces - GetNumberOfActiveTavernPlaces();
+            playerResourcesData.OpenedTavernPlaces -= placesToOpen;
 
-            for (int i = 0; i < superFarm; i++)
+            for (int i = 0; i < placesToOpen; i++)
             {
                 AddNewTavernPlace();
             }
@@ -62,16 +62,16 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         
         private int GetNumberOfActiveTavernPlaces()
         {
-            int index = 0;
+            int count = 0;
             for (int i = 0; i < playerResourcesData.TavernPlaces.Length; i++)
             {
                 if (playerResourcesData.TavernPlaces[i] != null)
                 {
-                    index++;
+                    count++;
                 }
             }
             
-            return index;
+            return count;
         }
         public bool AddNewTavernPlace()
         {
@@ -339,18 +339,18 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         /// </summary>
         public double GetTimeTillNextGiftChest()
         {
-            double rnd = TimeController.Instance.GetCurrentTime();
+            double now = TimeController.Instance.GetCurrentTime();
             if (playerResourcesData.LastGiftChestTime <= 0)
             {
-                playerResourcesData.LastGiftChestTime = rnd;
+                playerResourcesData.LastGiftChestTime = now;
             }
-            return playerResourcesData.LastGiftChestTime + 14400 - rnd;
+            return playerResourcesData.LastGiftChestTime + 14400 - now;
         }
 
         public void OpenGiftChest()
         {
-            double rnd = TimeController.Instance.GetCurrentTime();
-            playerResourcesData.LastGiftChestTime = rnd;
+            double now = TimeController.Instance.GetCurrentTime();
+            playerResourcesData.LastGiftChestTime = now;
         }
 
         /// <summary>
