@@ -6,7 +6,7 @@ namespace Game
 {
     public static class GameHelper
     {
-        private static char           aCode = (char) 'a';
+        private static char           aCode = 'a';
         private const  float          PiOver2 = Mathf.PI / 2;
 
         /// <summary>
@@ -162,9 +162,7 @@ namespace Game
         {
             // Division happens in double and rounding through float and int, so only whole
             // multiples of accuracy come out, e.g. 1499 with 1e+3 gives 1000.
-            var temp = (float) (value / accuracy);
-            double rounded = Mathf.RoundToInt(temp);
-            return rounded * accuracy;
+            return Mathf.RoundToInt((float) (value / accuracy)) * accuracy;
         }
         
 

@@ -21,9 +21,7 @@ namespace Tools
         {
             while (true)
             {
-                var second = new WaitForSecondsRealtime(1.0f);
-
-                yield return second;
+                yield return new WaitForSecondsRealtime(1.0f);
                 seconds++;
 
                 SecondChangedEvent?.Invoke(seconds);

@@ -44,9 +44,7 @@ namespace Tutorial
             {
                 if (IsTutorialStepPass(step)) continue;
 
-                bool result = instance.TryStartScenario(step);
-
-                return result;
+                return instance.TryStartScenario(step);
             }
 
             return false;
@@ -56,7 +54,7 @@ namespace Tutorial
         {
             if (instance == null) return false;
 
-            return instance.activeTutorialScenario == Enums.TypeTutorialScenario.None ? false : true;
+            return instance.activeTutorialScenario != Enums.TypeTutorialScenario.None;
         }
 
         public static Enums.TypeTutorialScenario GetActiveTypeTutorialScenario

@@ -47,8 +47,7 @@ namespace CoreScripts.Saves
             dataToLoad = SPlayerPrefs.GetString(prefKey, string.Empty);
 
             var jsonSettings = new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.All, SerializationBinder = new SaveTypesBinder()};
-            var gameDataTask = JsonConvert.DeserializeObject<T>(dataToLoad, jsonSettings);
-            return gameDataTask;
+            return JsonConvert.DeserializeObject<T>(dataToLoad, jsonSettings);
         }
 
         [CanBeNull]
@@ -73,8 +72,7 @@ namespace CoreScripts.Saves
             }
 
             var jsonSettings = new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.All, SerializationBinder = new SaveTypesBinder()};
-            var gameDataTask = JsonConvert.DeserializeObject<T>(dataToLoad, jsonSettings);
-            return gameDataTask;
+            return JsonConvert.DeserializeObject<T>(dataToLoad, jsonSettings);
         }
 
         [PublicAPI]

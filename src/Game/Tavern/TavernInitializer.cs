@@ -76,8 +76,7 @@ namespace Game.Tavern
             var numberOfNeedCells = 12 - tavernCells.Count;
             for (int i = 0; i < numberOfNeedCells; i++)
             {
-                var tempCell = GameObject.Instantiate(prefabOfTavernCell, parentOfTavernCells);
-                tavernCells.Add(tempCell);
+                tavernCells.Add(GameObject.Instantiate(prefabOfTavernCell, parentOfTavernCells));
             }
         }
     }

@@ -13,19 +13,19 @@ namespace Tools.ForEditor
         {
             DordevelTestSuite.Instance.ClearButtons();
 
-            DordevelTestSuite.Instance.AddButton("Add\nTavern place", () => { PlayerData.DataResources.AddNewTavernPlace(); }); ;
-            DordevelTestSuite.Instance.AddButton("Add\nParty place", () => { PlayerData.DataBattle.AddPartyPlace(); }); ;
+            DordevelTestSuite.Instance.AddButton("Add\nTavern place", () => { PlayerData.DataResources.AddNewTavernPlace(); });
+            DordevelTestSuite.Instance.AddButton("Add\nParty place", () => { PlayerData.DataBattle.AddPartyPlace(); });
 
             // Adds a hero using the last creature index in the collection.
-            DordevelTestSuite.Instance.AddButton("Add\nHero", () => { PlayerData.DataResources.AddNewHeroToTavern(PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion - 1, -1, 1); }); ;
+            DordevelTestSuite.Instance.AddButton("Add\nHero", () => { PlayerData.DataResources.AddNewHeroToTavern(PlayerData.DataProgress.CreatureCollection.GetNumberOfCreaturesInColletion - 1, -1, 1); });
 
-            DordevelTestSuite.Instance.AddButton("Add\nMerge", () => { PlayerData.DataResources.AddMerge(1); }); ;
-            DordevelTestSuite.Instance.AddButton("Add\n10Merge", () => { for (int i = 0; i < 10; i++) PlayerData.DataResources.AddMerge(1); }); ;
-            DordevelTestSuite.Instance.AddButton("Add\n100Merge", () => { for (int i = 0; i < 100; i++) PlayerData.DataResources.AddMerge(1); }); ;
+            DordevelTestSuite.Instance.AddButton("Add\nMerge", () => { PlayerData.DataResources.AddMerge(1); });
+            DordevelTestSuite.Instance.AddButton("Add\n10Merge", () => { for (int i = 0; i < 10; i++) PlayerData.DataResources.AddMerge(1); });
+            DordevelTestSuite.Instance.AddButton("Add\n100Merge", () => { for (int i = 0; i < 100; i++) PlayerData.DataResources.AddMerge(1); });
 
             // After clearing saves and destroying the data, reloads the Init scene so the data is
             // created fresh.
-            DordevelTestSuite.Instance.AddButton("CLEAR\nSAVES", () => { PlayerData.ClearAllSaves(); PlayerData.Destroy(); UI.Popups.Core.BasePopup.Destroy(); SceneManager.LoadSceneAsync("Init"); }); ;
+            DordevelTestSuite.Instance.AddButton("CLEAR\nSAVES", () => { PlayerData.ClearAllSaves(); PlayerData.Destroy(); UI.Popups.Core.BasePopup.Destroy(); SceneManager.LoadSceneAsync("Init"); });
         }
     }
 }

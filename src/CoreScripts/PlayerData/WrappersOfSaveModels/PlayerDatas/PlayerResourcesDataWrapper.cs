@@ -114,10 +114,9 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
 
         public void AddNewHeroToTavern(int levelHero, int index = -1, ulong xp=1)
         {
-            TavernPlace tavernPlace = null;
             // An index from 0 to 11 targets that slot even if it is occupied, and the new unit
             // replaces the old one. Any other index takes the first free slot.
-            tavernPlace = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
+            TavernPlace tavernPlace = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
             if (tavernPlace == null)
             {
                 return;
@@ -132,8 +131,7 @@ namespace CoreScripts.PlayerData.WrappersOfSaveModels.PlayerDatas
         }
         public void AddNewCrateToTavern(int levelHero, int index = -1, ulong xp=1)
         {
-            TavernPlace tavernPlace = null;
-            tavernPlace = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
+            TavernPlace tavernPlace = index >= 0 && index < 12 ? playerResourcesData.TavernPlaces[index] : GetFreeTaverPlace();
             if (tavernPlace == null)
             {
                 return;
